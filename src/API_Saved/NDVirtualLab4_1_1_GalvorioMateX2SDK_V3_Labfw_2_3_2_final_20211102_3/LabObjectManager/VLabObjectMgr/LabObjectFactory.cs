@@ -173,6 +173,7 @@ namespace VLabObjectMgr
             if (masterObject == null)
             {
                 U3DUtil.LogAppWarn("[LabObjectFactory] CreateSlaveObject master object does not exist, materId:" + masterId);
+                return;
             }
             masterObject.AddSlaveObject(masterId, slaveObjGuid, slaveObjType, delStrategy, slaveObjEquipData);
             CommonJsonDataInstance.SetGroupID(slaveObjJsonData, masterObject.GroupID.ToString());
