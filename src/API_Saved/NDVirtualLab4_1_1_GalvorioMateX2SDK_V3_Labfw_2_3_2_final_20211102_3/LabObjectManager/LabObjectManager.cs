@@ -35,9 +35,10 @@ namespace VLabObjectMgr
             Dictionary<string, GameObject> result = new Dictionary<string, GameObject>();
             foreach (string id in ids)
             {
-                if (labObjGos.ContainsKey(id))
+                GameObject go;
+                if (labObjGos.TryGetValue(id, out go))
                 {
-                    result[id] = labObjGos[id];
+                    result[id] = go;
                 }
             }
             return result;
