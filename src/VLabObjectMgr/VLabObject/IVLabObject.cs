@@ -10,7 +10,7 @@ namespace VLabObjectMgr
         void AddListenerOnDestroyAllLabObject(OnDestroyAllLabObject callback);
     }
     public delegate string OnCreateLabObject(string guid, string id, int type, JsonData jsonData);
-    public delegate string OnCreateLabObjectByType(string guid, string id, int type, JsonData LuaAgentName);
+    public delegate string OnCreateLabObjectByType(string guid, string id, int type, JsonData jsonData);
     public delegate string[] OnDestroyLabObject(string[] ids);
     public delegate string[] OnDestroyAllLabObject();
 }
