@@ -328,11 +328,11 @@ namespace VLabObjectMgr
 
                 if (labObjData.ContainsKey("transformInfo"))
                 {
-                    transformInfoData = (JsonData)labObjData["transformInfo"];
+                    transformInfoData = labObjData["transformInfo"];
                 }
                 else
                 {
-                    transformInfoData = (JsonData)labObjData["TransformInfo"];
+                    transformInfoData = labObjData["TransformInfo"];
                 }
                 var elementGUID = (string)labObjData["GUID"];
                 LabObjUnit unit = AppData.LabObjUnitManager.FindObjUnit(x => { return x.ResourceName == ElementType; });

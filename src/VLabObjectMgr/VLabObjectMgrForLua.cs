@@ -1,6 +1,5 @@
 using LitJson;
 using NDVLab;
-using UnityEngine;
 
 namespace VLabObjectMgr
 {

@@ -1,5 +1,3 @@
-using VLabObjectMgr;
-
 namespace VLabObjectMgr
 {
     [Autofac.RegisterAttribute]
